@@ -7,7 +7,8 @@ using System.ComponentModel;
 namespace NorveVio
 {
     /// <summary>
-    /// Discovery broadcasts a fixed ASCII probe from local port 1000 to 255.255.255.255. It then
+    /// Discovery broadcasts a fixed ASCII probe from local port 1000 to 255.255.255.255, or to the
+    /// address in NORVEVIO_BROADCAST_ADDRESS when that is set. It then
     /// collects fixed-size replies on a BackgroundWorker until stopped.
     /// </summary>
     class ClientBroadcast
@@ -95,7 +96,7 @@ namespace NorveVio
         private void do_work(object sender, DoWorkEventArgs e)
         {
             BackgroundWorker worker = sender as BackgroundWorker;
-            NetChannel channel = new NetChannel(1000, (int)e.Argument, "255.255.255.255", true);
+            NetChannel channel = new NetChannel(1000, (int)e.Argument, Environment.GetEnvironmentVariable("NORVEVIO_BROADCAST_ADDRESS") ?? "255.255.255.255", true);
 
             DeviceInfo deviceInfo = new DeviceInfo();
             

@@ -1334,6 +1334,57 @@ namespace NorveVio
             return STATUS.OK;
         }
 
+        public STATUS command_wired_remote_iface_pass_timeout_set(Byte timeout)
+        {
+            if(_clientCommand.send(_deviceId, 0x00000000, 0x11, 0x01, new Byte[] {timeout}, 1) != ClientCommand.STATUS.OK)
+                return STATUS.ERROR;
+
+            Byte[] buff = new Byte[1000];
+            UInt32 srcDevId = 0;
+            UInt32 srcDevIp = 0;
+            Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
+
+            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+
+            if(srcDevId != _deviceId)
+                return STATUS.ERROR;
+            if(packetGid != 0x11)
+                return STATUS.ERROR;
+            if(packetCid != 0x01)
+                return STATUS.ERROR;
+            if(packetErrorStatus != 0x00)
+                return STATUS.ERROR;
+
+            return STATUS.OK;
+        }
+        public STATUS command_wired_remote_iface_pass_timeout_get(ref Byte timeout)
+        {
+            if(_clientCommand.send(_deviceId, 0x00000000, 0x11, 0x02, null, 0) != ClientCommand.STATUS.OK)
+                return STATUS.ERROR;
+
+            Byte[] buff = new Byte[1000];
+            int len = 0;
+            UInt32 srcDevId = 0;
+            UInt32 srcDevIp = 0;
+            Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
+            len = _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+
+            if(srcDevId != _deviceId)
+                return STATUS.ERROR;
+            if(packetGid != 0x11)
+                return STATUS.ERROR;
+            if(packetCid != 0x02)
+                return STATUS.ERROR;
+            if(packetErrorStatus != 0x00)
+                return STATUS.ERROR;
+            if(len != 1)
+                return STATUS.ERROR;
+
+            timeout = buff[0];
+
+            return STATUS.OK;
+        }
+
         //Destructor
         ~Device()
         {

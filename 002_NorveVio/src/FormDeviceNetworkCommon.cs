@@ -258,7 +258,7 @@ namespace NorveVio
             byte[] bytesGwAddress = gwAddress.GetAddressBytes();
 
             // Отправка IP-адреса
-            if (_device.command_network_common_ip_address_set(bytesIpAddress, bytesIpAddress.Length) != IStatus.ISTATUS_OK)
+            if (_device.command_network_common_ip_address_set(bytesIpAddress, bytesIpAddress.Length) != Device.STATUS.OK)
             {
                 // Writes go one by one with no rollback. If the mask or gateway fails, the values
                 // sent before it stay on the device.
@@ -267,14 +267,14 @@ namespace NorveVio
             }
 
             // Отправка маски подсети
-            if (_device.command_network_common_subnet_mask_set(bytesSubnetMask, bytesSubnetMask.Length) != IStatus.ISTATUS_OK)
+            if (_device.command_network_common_subnet_mask_set(bytesSubnetMask, bytesSubnetMask.Length) != Device.STATUS.OK)
             {
                 labelStatus.Text = "Ошибка установки параметров!";
                 return;
             }
 
             // Отправка адреса шлюза
-            if (_device.command_network_common_gateway_address_set(bytesGwAddress, bytesGwAddress.Length) != IStatus.ISTATUS_OK)
+            if (_device.command_network_common_gateway_address_set(bytesGwAddress, bytesGwAddress.Length) != Device.STATUS.OK)
             {
                 labelStatus.Text = "Ошибка установки параметров!";
                 return;
@@ -299,28 +299,28 @@ namespace NorveVio
         {
             // Reads all three values first and fills the text boxes only if every read succeeds,
             // so a failure leaves the previous text on screen.
-            IStatus result;
+            Device.STATUS result;
             byte[] ipAddress = new byte[4];
             byte[] subnetMask = new byte[4];
             byte[] gwAddress = new byte[4];
 
             // Чтение IP-адреса
             result = _device.command_network_common_ip_address_get(ref ipAddress, ipAddress.Length);
-            if (result != IStatus.ISTATUS_OK)
+            if (result != Device.STATUS.OK)
             {
                 return false;
             }
 
             // Чтение маски подсети
             result = _device.command_network_common_subnet_mask_get(ref subnetMask, subnetMask.Length);
-            if (result != IStatus.ISTATUS_OK)
+            if (result != Device.STATUS.OK)
             {
                 return false;
             }
 
             // Чтение адреса шлюза
             result = _device.command_network_common_gateway_address_get(ref gwAddress, gwAddress.Length);
-            if (result != IStatus.ISTATUS_OK)
+            if (result != Device.STATUS.OK)
             {
                 return false;
             }

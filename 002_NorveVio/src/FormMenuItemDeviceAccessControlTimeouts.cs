@@ -115,7 +115,7 @@ namespace NorveVio
             wired *= 10;
 
             // Установка таймаута прохода по ПДУ
-            if (_device.command_pass_control_remote_pass_timeout_set(remote) == IStatus.ISTATUS_OK)
+            if (_device.command_pass_control_remote_pass_timeout_set(remote) == Device.STATUS.OK)
             {
                 // не обрабатываем результат
             }
@@ -128,7 +128,7 @@ namespace NorveVio
             }
 
             // Установка таймаута прохода индеф. идентификаторов.
-            if (_device.command_pass_control_user_pass_timeout_set(user) == IStatus.ISTATUS_OK)
+            if (_device.command_pass_control_user_pass_timeout_set(user) == Device.STATUS.OK)
             {
                 // не обрабатываем результат
             }
@@ -139,7 +139,7 @@ namespace NorveVio
             }
 
             // Установка таймаута прохода по кнопке подкл. провод. ПДУ
-            if (_device.command_wired_remote_iface_pass_timeout_set(wired) == IStatus.ISTATUS_OK)
+            if (_device.command_wired_remote_iface_pass_timeout_set(wired) == Device.STATUS.OK)
             {
                 // не обрабатываем результат
             }
@@ -171,25 +171,25 @@ namespace NorveVio
             byte remote = 0;
             byte user = 0;
             byte wired = 0;
-            IStatus result;
+            Device.STATUS result;
 
             // Чтение таймаута прохода по ПДУ
             result = _device.command_pass_control_remote_pass_timeout_get(ref remote);
-            if (result != IStatus.ISTATUS_OK)
+            if (result != Device.STATUS.OK)
             {
                 return false;
             }
 
             // Чтение таймаута прохода индеф. идентификаторов.
             result = _device.command_pass_control_user_pass_timeout_get(ref user);
-            if (result != IStatus.ISTATUS_OK)
+            if (result != Device.STATUS.OK)
             {
                 return false;
             }
 
             // Чтение таймаута прохода по кнопке подкл. провод. ПДУ
             result = _device.command_wired_remote_iface_pass_timeout_get(ref wired);
-            if (result != IStatus.ISTATUS_OK)
+            if (result != Device.STATUS.OK)
             {
                 return false;
             }
