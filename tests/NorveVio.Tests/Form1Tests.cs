@@ -80,5 +80,63 @@ namespace NorveVio.Tests
             Assert.False(FormTest.menu_item(_form, "menuItemDevice").Enabled);
             FormTest.click(_form, "broadcastStop");
         });
+
+        [Fact]
+        public void Port_dialog_refuses_text_and_sets_the_port_of_the_next_search() => FormTest.run(() =>
+        {
+            string inputError = null;
+            Timer driver = new Timer { Interval = 50 };
+            driver.Tick += (sender, e) =>
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    if (open is FormIntValueSetDialog && open.Visible)
+                    {
+                        driver.Stop();
+                        FormTest.control<TextBox>(open, "textBoxValue").Text = "семь";
+                        FormTest.click(open, "buttonOk");
+                        inputError = FormTest.text(open, "labelStatus");
+                        FormTest.control<TextBox>(open, "textBoxValue").Text = "7009";
+                        FormTest.click(open, "buttonOk");
+                        return;
+                    }
+                }
+            };
+            driver.Start();
+            FormTest.menu_item(_form, "udpPortSet").PerformClick();
+            Assert.Equal("Ошибка ввода данных!", inputError);
+
+            // Nothing listens on 7009, so the list stays empty.
+            ListBox list = FormTest.control<ListBox>(_form, "listDevices");
+            FormTest.click(_form, "broadcastStart");
+            FormTest.pump(1000);
+            FormTest.click(_form, "broadcastStop");
+            Assert.Empty(list.Items);
+        });
+
+        [Fact]
+        public void Event_monitor_shows_the_events_of_the_selected_controller_only() => FormTest.run(() =>
+        {
+            search().SelectedItem = "0A0000000001";
+            FormTest.menu_item(_form, "menuItemDeviceEventMonitor").PerformClick();
+            Form monitor = Application.OpenForms["FormDeviceEventRT"];
+            TextBox events = FormTest.control<TextBox>(monitor, "textBoxEvents");
+
+            foreach (string address in new[] { "127.0.0.3", "127.0.0.2" })
+            {
+                FormMenuItemDeviceBarControl bar = new FormMenuItemDeviceBarControl(7100, address == "127.0.0.2" ? 7001 : 7002, address, address == "127.0.0.2" ? 1001u : 1002u);
+                bar.Show();
+                FormTest.click(bar, "buttonSet");
+                FormTest.click(bar, "buttonClose");
+                bar.Dispose();
+            }
+
+            Assert.True(FormTest.wait_until(() => events.Lines.Length > 1));
+            FormTest.pump(300);
+            Assert.Equal(2, events.Lines.Length);
+            Assert.StartsWith("1 01.01.1970 ", events.Lines[0]);
+            Assert.EndsWith(" 1 0 0", events.Lines[0]);
+            monitor.Close();
+        });
     }
 }

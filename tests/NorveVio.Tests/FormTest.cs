@@ -61,9 +61,19 @@ namespace NorveVio.Tests
 
         public static ToolStripMenuItem menu_item(Form form, string name)
         {
-            foreach (MenuStrip menu in form.Controls.Find("mainMenu", true))
+            return menu_item(((MenuStrip)form.Controls.Find("mainMenu", true)[0]).Items, name);
+        }
+
+        private static ToolStripMenuItem menu_item(ToolStripItemCollection items, string name)
+        {
+            foreach (ToolStripItem item in items)
             {
-                return (ToolStripMenuItem)menu.Items.Find(name, true)[0];
+                ToolStripMenuItem menuItem = item as ToolStripMenuItem;
+                ToolStripMenuItem found = menuItem == null ? null : menuItem.Name == name ? menuItem : menu_item(menuItem.DropDownItems, name);
+                if (found != null)
+                {
+                    return found;
+                }
             }
             return null;
         }
