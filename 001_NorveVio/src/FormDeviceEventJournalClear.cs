@@ -1,11 +1,148 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace NorveVio
 {
-    // SKELETON: to be written.
+    /// <summary>
+    /// Диалог очистки журнала событий прибора одной командой. Device освобождается кнопкой
+    /// "Закрыть", а не в Dispose.
+    /// </summary>
     public class FormDeviceEventJournalClear : Form
     {
-        
-        public FormDeviceEventJournalClear(int srcPort, int dstPort, string dstAddress, uint id) { }
+        private System.ComponentModel.IContainer components = null;
+        private System.Windows.Forms.Label labelQuestion;
+        private System.Windows.Forms.Label labelStatusText;
+        private System.Windows.Forms.Label labelStatus;
+        private System.Windows.Forms.Button buttonSet;
+        private System.Windows.Forms.Button buttonClose;
+
+        // Объект обмена с прибором
+        private Device _device;
+
+        //-----------------------------------------------------------------------------------
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+        //-----------------------------------------------------------------------------------
+        private void InitializeComponent()
+        {
+            this.labelQuestion = new System.Windows.Forms.Label();
+            this.labelStatusText = new System.Windows.Forms.Label();
+            this.labelStatus = new System.Windows.Forms.Label();
+            this.buttonSet = new System.Windows.Forms.Button();
+            this.buttonClose = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // 
+            // labelQuestion
+            // 
+            this.labelQuestion.AutoSize = true;
+            this.labelQuestion.Location = new System.Drawing.Point(12, 9);
+            this.labelQuestion.Name = "labelQuestion";
+            this.labelQuestion.Size = new System.Drawing.Size(150, 13);
+            this.labelQuestion.TabIndex = 0;
+            this.labelQuestion.Text = "Очистить журнал событий?";
+            // 
+            // labelStatusText
+            // 
+            this.labelStatusText.AutoSize = true;
+            this.labelStatusText.Location = new System.Drawing.Point(12, 32);
+            this.labelStatusText.Name = "labelStatusText";
+            this.labelStatusText.Size = new System.Drawing.Size(44, 13);
+            this.labelStatusText.TabIndex = 1;
+            this.labelStatusText.Text = "Статус:";
+            // 
+            // labelStatus
+            // 
+            this.labelStatus.AutoSize = true;
+            this.labelStatus.Location = new System.Drawing.Point(53, 32);
+            this.labelStatus.Name = "labelStatus";
+            this.labelStatus.Size = new System.Drawing.Size(65, 13);
+            this.labelStatus.TabIndex = 2;
+            this.labelStatus.Text = "Готовность";
+            // 
+            // buttonSet
+            // 
+            this.buttonSet.Location = new System.Drawing.Point(12, 57);
+            this.buttonSet.Name = "buttonSet";
+            this.buttonSet.Size = new System.Drawing.Size(75, 23);
+            this.buttonSet.TabIndex = 3;
+            this.buttonSet.Text = "Очистить";
+            this.buttonSet.UseVisualStyleBackColor = true;
+            this.buttonSet.Click += new System.EventHandler(this.buttonSet_Click);
+            // 
+            // buttonClose
+            // 
+            this.buttonClose.Location = new System.Drawing.Point(158, 57);
+            this.buttonClose.Name = "buttonClose";
+            this.buttonClose.Size = new System.Drawing.Size(75, 23);
+            this.buttonClose.TabIndex = 4;
+            this.buttonClose.Text = "Закрыть";
+            this.buttonClose.UseVisualStyleBackColor = true;
+            this.buttonClose.Click += new System.EventHandler(this.buttonClose_Click);
+            // 
+            // FormDeviceEventJournalClear
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(247, 92);
+            this.ControlBox = false;
+            this.Controls.Add(this.labelQuestion);
+            this.Controls.Add(this.labelStatusText);
+            this.Controls.Add(this.labelStatus);
+            this.Controls.Add(this.buttonSet);
+            this.Controls.Add(this.buttonClose);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.Name = "FormDeviceEventJournalClear";
+            this.ShowIcon = false;
+            this.ShowInTaskbar = false;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.Text = "Очистка журнала событий";
+            this.Load += new System.EventHandler(this.FormDeviceEventJournalClear_Load);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+        //-----------------------------------------------------------------------------------
+        public FormDeviceEventJournalClear(int srcPort, int dstPort, string dstAddress, uint id)
+        {
+            InitializeComponent();
+            _device = new Device(srcPort, dstPort, dstAddress, id);
+        }
+        //-----------------------------------------------------------------------------------
+        private void FormDeviceEventJournalClear_Load(object sender, EventArgs e)
+        {
+            labelStatus.Text = "Готовность";
+        }
+        //-----------------------------------------------------------------------------------
+        // Обработчик очистки журнала
+        private void buttonSet_Click(object sender, EventArgs e)
+        {
+            labelStatus.Text = "";
+
+            if (_device.command_events_journal_events_clear() != Device.STATUS.OK)
+            {
+                labelStatus.Text = "Ошибка выполнения команды!";
+            }
+            else
+            {
+                labelStatus.Text = "Готовность";
+            }
+        }
+        //-----------------------------------------------------------------------------------
+        private void buttonClose_Click(object sender, EventArgs e)
+        {
+            // Деинициализация
+            _device.deinit();
+
+            this.DialogResult = DialogResult.OK;
+            this.Hide();
+        }
+        //-----------------------------------------------------------------------------------
     }
 }
