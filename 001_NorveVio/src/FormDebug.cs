@@ -89,15 +89,20 @@ namespace NorveVio
         public void log_data_set(String s)
         {
             formDebug.textBoxDebug.AppendText(s);
-            formDebug.textBoxDebug.AppendText("\n");
+            formDebug.textBoxDebug.AppendText(Environment.NewLine);
         }
 
         ~DebugLog()
         {
-            if (formDebug != null)
+            // The finalizer runs on its own thread: the window is hidden and disposed on the thread
+            // that made it, unless it is gone already.
+            if (formDebug != null && formDebug.IsHandleCreated)
             {
-                formDebug.Hide();
-                formDebug.Dispose();
+                formDebug.BeginInvoke(new MethodInvoker(() =>
+                {
+                    formDebug.Hide();
+                    formDebug.Dispose();
+                }));
             }
         }
     }

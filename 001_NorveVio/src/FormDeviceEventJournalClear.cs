@@ -7,7 +7,7 @@ namespace NorveVio
 {
     /// <summary>
     /// Диалог очистки журнала событий прибора одной командой. Device освобождается кнопкой
-    /// "Закрыть", а не в Dispose.
+    /// "Закрыть" или в Dispose.
     /// </summary>
     public class FormDeviceEventJournalClear : Form
     {
@@ -27,6 +27,11 @@ namespace NorveVio
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                // Деинициализация и тогда, когда окно закрыто не кнопкой "Закрыть"
+                _device.deinit();
             }
             base.Dispose(disposing);
         }

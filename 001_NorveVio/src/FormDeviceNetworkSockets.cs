@@ -10,7 +10,7 @@ namespace NorveVio
     /// <summary>
     /// Диалог параметров сокетов прибора: для каждого сокета (поиск, команды, события) порт
     /// источника, порт назначения и IP адрес назначения. Объект Device освобождается кнопкой
-    /// "Закрыть", так как кнопки управления окном скрыты.
+    /// "Закрыть" или в Dispose.
     /// </summary>
     public class FormDeviceNetworkSockets : Form
     {
@@ -21,6 +21,11 @@ namespace NorveVio
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                // Деинициализация и тогда, когда окно закрыто не кнопкой "Закрыть"
+                _device.deinit();
             }
             base.Dispose(disposing);
         }
@@ -323,10 +328,11 @@ namespace NorveVio
                     return;
                 }
 
-                // Только адрес IPv4 (4 байта)
+                // Только полный адрес IPv4 (4 байта), который читается обратно тем же текстом
                 IPAddress dstIpAddress;
                 if (!IPAddress.TryParse(_textBoxesDstIpAddress[i].Text, out dstIpAddress) ||
-                    dstIpAddress.AddressFamily != AddressFamily.InterNetwork)
+                    dstIpAddress.AddressFamily != AddressFamily.InterNetwork ||
+                    dstIpAddress.ToString() != _textBoxesDstIpAddress[i].Text)
                 {
                     labelStatus.Text = "Ошибка ввода данных!";
                     return;

@@ -89,6 +89,11 @@ namespace NorveVio
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                // Деинициализация и тогда, когда окно закрыто не кнопкой "Закрыть"
+                _device.deinit();
+            }
             base.Dispose(disposing);
         }
 

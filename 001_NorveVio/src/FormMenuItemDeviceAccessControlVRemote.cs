@@ -8,7 +8,7 @@ namespace NorveVio
     /// <summary>
     /// Виртуальный ПДУ: состояние прохода по ПДУ для направлений 0 и 1. Состояние вводится и
     /// выводится числом (байт), без названий значений. Окно владеет одним Device, который
-    /// освобождается только кнопкой "Закрыть".
+    /// освобождается кнопкой "Закрыть" или в Dispose.
     /// </summary>
     public class FormMenuItemDeviceAccessControlVRemote : Form
     {
@@ -135,6 +135,11 @@ namespace NorveVio
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                // Деинициализация и тогда, когда окно закрыто не кнопкой "Закрыть"
+                _device.deinit();
             }
             base.Dispose(disposing);
         }

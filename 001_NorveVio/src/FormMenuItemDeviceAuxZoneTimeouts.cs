@@ -8,7 +8,7 @@ namespace NorveVio
     /// <summary>
     /// Таймаут сигнала нарушения дополнительной зоны. В окне он в целых секундах, на приборе в
     /// десятых долях секунды (один байт), поэтому не больше 25 с. Окно владеет одним Device,
-    /// который освобождается только кнопкой "Закрыть".
+    /// который освобождается кнопкой "Закрыть" или в Dispose.
     /// </summary>
     public class FormMenuItemDeviceAuxZoneTimeouts : Form
     {
@@ -121,6 +121,11 @@ namespace NorveVio
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                // Деинициализация и тогда, когда окно закрыто не кнопкой "Закрыть"
+                _device.deinit();
             }
             base.Dispose(disposing);
         }

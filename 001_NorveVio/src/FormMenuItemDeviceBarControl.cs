@@ -7,7 +7,7 @@ namespace NorveVio
 {
     /// <summary>
     /// Dialog that releases the turnstile bar through its own Device. The Device is released when
-    /// the dialog is closed, not in Dispose.
+    /// the dialog is closed, or in Dispose.
     /// </summary>
     public class FormMenuItemDeviceBarControl : Form
     {
@@ -25,6 +25,11 @@ namespace NorveVio
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                // Деинициализация и тогда, когда окно закрыто не кнопкой "Закрыть"
+                _device.deinit();
             }
             base.Dispose(disposing);
         }

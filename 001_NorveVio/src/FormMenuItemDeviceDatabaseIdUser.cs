@@ -6,7 +6,7 @@ namespace NorveVio
 {
     /// <summary>
     /// Edits the controller's user-identifier database through its own Device, built from the
-    /// constructor's ports, address and id. Only the close button calls deinit on it.
+    /// constructor's ports, address and id. The close button and Dispose call deinit on it.
     /// </summary>
     public class FormMenuItemDeviceDatabaseIdUser : Form
     {
@@ -158,6 +158,11 @@ namespace NorveVio
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                // Деинициализация и тогда, когда окно закрыто не кнопкой "Закрыть"
+                _device.deinit();
             }
             base.Dispose(disposing);
         }

@@ -7,7 +7,7 @@ namespace NorveVio
 {
     /// <summary>
     /// Диалог журнала ошибок: байт состояния ошибок прибора, только для чтения, и его очистка.
-    /// Объект обмена с прибором создаётся в конструкторе и освобождается только кнопкой "Закрыть".
+    /// Объект обмена с прибором создаётся в конструкторе и освобождается кнопкой "Закрыть" или в Dispose.
     /// </summary>
     public class FormMenuItemDeviceErrors : Form
     {
@@ -29,6 +29,11 @@ namespace NorveVio
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                // Деинициализация и тогда, когда окно закрыто не кнопкой "Закрыть"
+                _device.deinit();
             }
             base.Dispose(disposing);
         }

@@ -10,7 +10,7 @@ namespace NorveVio
     /// <summary>
     /// Диалог выгрузки журнала событий в текстовый файл: записи читаются по одной, каждая пишется
     /// строкой в файл и только после этого подтверждается в приборе, пока журнал не опустеет.
-    /// Device освобождается кнопкой "Закрыть", а не в Dispose.
+    /// Device освобождается кнопкой "Закрыть" или в Dispose.
     /// </summary>
     public class FormMenuItemDeviceEventJournalUpload : Form
     {
@@ -35,6 +35,11 @@ namespace NorveVio
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                // Деинициализация и тогда, когда окно закрыто не кнопкой "Закрыть"
+                _device.deinit();
             }
             base.Dispose(disposing);
         }

@@ -7,7 +7,7 @@ namespace NorveVio
 {
     /// <summary>
     /// Диалог панели индикации: тип выхода STX, один байт, показывается числом. Объект обмена с
-    /// прибором создаётся в конструкторе и освобождается только кнопкой "Закрыть".
+    /// прибором создаётся в конструкторе и освобождается кнопкой "Закрыть" или в Dispose.
     /// </summary>
     public class FormMenuItemDeviceIndicationPanel : Form
     {
@@ -29,6 +29,11 @@ namespace NorveVio
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                // Деинициализация и тогда, когда окно закрыто не кнопкой "Закрыть"
+                _device.deinit();
             }
             base.Dispose(disposing);
         }

@@ -3,12 +3,13 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Net;
+using System.Net.Sockets;
 
 namespace NorveVio
 {
     /// <summary>
     /// Dialog for the device's IPv4 address, subnet mask and gateway. It owns one Device, created
-    /// in the constructor and released only by the Close button, since the control box is hidden.
+    /// in the constructor and released by the Close button or in Dispose.
     /// </summary>
     public class FormDeviceNetworkCommon : Form
     {
@@ -19,6 +20,11 @@ namespace NorveVio
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                // Деинициализация и тогда, когда окно закрыто не кнопкой "Закрыть"
+                _device.deinit();
             }
             base.Dispose(disposing);
         }
@@ -208,10 +214,13 @@ namespace NorveVio
         {
             labelStatus.Text = "";
 
+            // Только полный адрес IPv4: TryParse принимает и IPv6, и неполный адрес ("10.1" даёт
+            // 10.0.0.1), поэтому адрес должен читаться обратно тем же текстом.
             IPAddress ipAddress;
             try
             {
-                if (!IPAddress.TryParse(textBoxIpAddress.Text, out ipAddress))
+                if (!IPAddress.TryParse(textBoxIpAddress.Text, out ipAddress) ||
+                    ipAddress.AddressFamily != AddressFamily.InterNetwork || ipAddress.ToString() != textBoxIpAddress.Text)
                 {
                     labelStatus.Text = "Ошибка ввода данных!";
                     return;
@@ -226,7 +235,8 @@ namespace NorveVio
             IPAddress subnetMask;
             try
             {
-                if (!IPAddress.TryParse(textBoxSubnetMask.Text, out subnetMask))
+                if (!IPAddress.TryParse(textBoxSubnetMask.Text, out subnetMask) ||
+                    subnetMask.AddressFamily != AddressFamily.InterNetwork || subnetMask.ToString() != textBoxSubnetMask.Text)
                 {
                     labelStatus.Text = "Ошибка ввода данных!";
                     return;
@@ -241,7 +251,8 @@ namespace NorveVio
             IPAddress gwAddress;
             try
             {
-                if (!IPAddress.TryParse(textBoxGwAddress.Text, out gwAddress))
+                if (!IPAddress.TryParse(textBoxGwAddress.Text, out gwAddress) ||
+                    gwAddress.AddressFamily != AddressFamily.InterNetwork || gwAddress.ToString() != textBoxGwAddress.Text)
                 {
                     labelStatus.Text = "Ошибка ввода данных!";
                     return;

@@ -8,7 +8,7 @@ namespace NorveVio
     /// <summary>
     /// Dialog for the single-pass timeouts of three access channels. The user works in whole
     /// seconds, while the device stores tenths of a second in one byte. It owns one Device,
-    /// released only by the Close button.
+    /// released by the Close button or in Dispose.
     /// </summary>
     public class FormMenuItemDeviceAccessControlTimeouts : Form
     {
@@ -210,6 +210,11 @@ namespace NorveVio
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                // Деинициализация и тогда, когда окно закрыто не кнопкой "Закрыть"
+                _device.deinit();
             }
             base.Dispose(disposing);
         }

@@ -1,3 +1,5 @@
+using System;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -29,6 +31,31 @@ namespace NorveVio.Tests
             Assert.Equal("Отладка - (udp)", window.Text);
             Assert.Equal(new[] { "первая", "вторая", "" }, FormTest.control<TextBox>(window, "textBoxDebug").Lines);
             window.Dispose();
+        });
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void debug_log_drop()
+        {
+            new DebugLog("gc").log_data_set("строка");
+        }
+
+        [Fact]
+        public void DebugLog_dropped_closes_its_window_on_the_window_thread() => FormTest.run(() =>
+        {
+            // Without the hand-over, the finalizer calls the window from its own thread and blocks
+            // while this thread waits for it; the check makes that call fail at once instead.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                debug_log_drop();
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                Assert.True(FormTest.wait_until(() => Application.OpenForms["FormDebug"] == null));
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
+            }
         });
     }
 }

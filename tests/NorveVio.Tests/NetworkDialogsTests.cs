@@ -72,6 +72,16 @@ namespace NorveVio.Tests
                 FormTest.click(f, "buttonSet");
                 Assert.Equal("Ошибка ввода данных!", FormTest.text(f, "labelStatus"));
 
+                // A short form and an IPv6 address parse too, but are not a full IPv4 address.
+                type(f, "textBoxIpAddress", "127.0.0.5");
+                type(f, "textBoxGwAddress", "127.0.7");
+                FormTest.click(f, "buttonSet");
+                Assert.Equal("Ошибка ввода данных!", FormTest.text(f, "labelStatus"));
+                type(f, "textBoxGwAddress", "127.0.0.9");
+                type(f, "textBoxSubnetMask", "ffff::");
+                FormTest.click(f, "buttonSet");
+                Assert.Equal("Ошибка ввода данных!", FormTest.text(f, "labelStatus"));
+
                 FormTest.click(f, "buttonGet");
                 Assert.Equal("Готовность", FormTest.text(f, "labelStatus"));
                 Assert.Equal("127.0.0.5", FormTest.text(f, "textBoxIpAddress"));
@@ -110,6 +120,10 @@ namespace NorveVio.Tests
 
                 type(f, "textBoxEventsDstPort", "9001");
                 type(f, "textBoxEventsDstIpAddress", "127.0.1.x");
+                FormTest.click(f, "buttonSet");
+                Assert.Equal("Ошибка ввода данных!", FormTest.text(f, "labelStatus"));
+
+                type(f, "textBoxEventsDstIpAddress", "127.1");
                 FormTest.click(f, "buttonSet");
                 Assert.Equal("Ошибка ввода данных!", FormTest.text(f, "labelStatus"));
 
