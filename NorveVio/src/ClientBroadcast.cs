@@ -119,12 +119,12 @@ namespace NorveVio
                 }
 
                 byte[] recvBytes = new byte[100];
-                int error = 0;
-                string errorStr = "";
+                int rPort = 0;
+                string rIpAddress = "";
 
                 // Only 20-byte replies are accepted: 6 MAC, 4 IP, 4 mask, 4 gateway, 2 port bytes.
                 // Other lengths are dropped silently.
-                if (channel.receive(ref recvBytes, recvBytes.Length, ref error, ref errorStr, 100) == (6 + 4 + 4 + 4 + 2)) //если получен пакет нужной длины
+                if (channel.receive(ref recvBytes, recvBytes.Length, ref rPort, ref rIpAddress, 100) == (6 + 4 + 4 + 4 + 2)) //если получен пакет нужной длины
                 {
                     deviceInfo.macAddress = (BitConverter.ToString(recvBytes, 0, 6)).Replace("-", string.Empty);
                     deviceInfo.ipAddress = (BitConverter.ToString(recvBytes, 6, 4)).Replace("-", string.Empty);

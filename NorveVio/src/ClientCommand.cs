@@ -61,13 +61,13 @@ namespace NorveVio
         //----------------------------------------------------------
         public int receive(ref uint id, ref uint sndSeq, ref byte cm1, ref byte cm2, ref byte status, ref  byte[] data, int length, int timeout)
         {
-            int error = 0;
-            string errorStr = "";
+            int rPort = 0;
+            string rIpAddress = "";
             byte[] recvDataBuffer = new byte[1000];
             int received = 0;
             int dataLength = 0;
 
-            received = channel.receive(ref id, ref sndSeq, ref recvDataBuffer, recvDataBuffer.Length, ref error, ref errorStr, timeout);
+            received = channel.receive(ref id, ref sndSeq, ref recvDataBuffer, recvDataBuffer.Length, ref rPort, ref rIpAddress, timeout);
 
             // Fewer than 3 bytes returns 0 and leaves cm1, cm2, status and data unchanged.
             if (received < COMMAND_PACKET_STRUCT_HEADER_LENGTH)

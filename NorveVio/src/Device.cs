@@ -93,9 +93,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId, ref srcDevIp, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId, ref srcDevSeq, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             // Rejects a reply from any other device id before the rest of the header is looked at.
             if(srcDevId != _deviceId)
@@ -132,10 +132,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -156,9 +156,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId, ref srcDevIp, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId, ref srcDevSeq, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -194,12 +194,12 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
             // The reply is read but its payload length is not used. The sender id it fills in is
             // what matters.
-            _clientCommand.receive(ref srcDevId, ref srcDevIp, ref packetGid, ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId, ref srcDevSeq, ref packetGid, ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             // This is the one reply that is not checked against _deviceId. Only the group, command
             // and status bytes decide success here.
@@ -225,10 +225,10 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            len = _clientCommand.receive( ref srcDevId, ref srcDevIp, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive( ref srcDevId, ref srcDevSeq, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -260,12 +260,12 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
             // Waits 30000 instead of the usual 1000, so the device has longer to answer a reset to
             // defaults.
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 30000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 30000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -292,10 +292,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-             _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
+             _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -317,10 +317,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -342,10 +342,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -366,9 +366,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId, ref srcDevIp, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId, ref srcDevSeq, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -398,9 +398,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId, ref srcDevIp, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId, ref srcDevSeq, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -430,9 +430,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId, ref srcDevIp, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId, ref srcDevSeq, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -469,10 +469,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -493,10 +493,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -524,10 +524,10 @@ namespace NorveVio
             // for a reply read.
             buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -552,9 +552,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId, ref srcDevIp, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId, ref srcDevSeq, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -587,9 +587,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId,ref srcDevIp, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId,ref srcDevSeq, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -617,9 +617,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -657,9 +657,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive( ref srcDevId, ref srcDevIp, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive( ref srcDevId, ref srcDevSeq, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -702,10 +702,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid,ref packetCid,ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -725,12 +725,12 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
             // Clearing the whole journal gets the same 30000 wait as the factory reset, rather
             // than 1000.
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid,ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 30000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid,ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 30000);
             
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -756,10 +756,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid,ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid,ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -780,9 +780,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -816,9 +816,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -843,10 +843,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -867,9 +867,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -899,10 +899,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -928,10 +928,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -957,10 +957,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -980,11 +980,11 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
             // Clearing all user ids waits 3000, which is three times the default.
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 3000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 3000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -1006,9 +1006,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId, ref srcDevIp, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId, ref srcDevSeq, ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -1031,10 +1031,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -1059,10 +1059,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -1084,9 +1084,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -1110,10 +1110,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -1134,9 +1134,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -1161,10 +1161,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -1185,9 +1185,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -1212,10 +1212,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -1236,9 +1236,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -1263,10 +1263,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -1287,9 +1287,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -1310,17 +1310,17 @@ namespace NorveVio
         /// <summary>
         /// Takes no payload, and success depends only on the reply header.
         /// </summary>
-        public STATUS command_turnsile_bar_release()
+        public STATUS command_turnstile_bar_release()
         {
             if(_clientCommand.send(_deviceId, 0x00000000, 0x10, 0x01, null, 0) != ClientCommand.STATUS.OK)
                 return STATUS.ERROR;
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -1341,10 +1341,10 @@ namespace NorveVio
 
             Byte[] buff = new Byte[1000];
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
 
-            _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;
@@ -1365,9 +1365,9 @@ namespace NorveVio
             Byte[] buff = new Byte[1000];
             int len = 0;
             UInt32 srcDevId = 0;
-            UInt32 srcDevIp = 0;
+            UInt32 srcDevSeq = 0;
             Byte packetGid = 0, packetCid = 0, packetErrorStatus = 0;
-            len = _clientCommand.receive(ref srcDevId,ref srcDevIp,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
+            len = _clientCommand.receive(ref srcDevId,ref srcDevSeq,ref packetGid, ref packetCid, ref packetErrorStatus, ref buff, buff.Length, 1000);
 
             if(srcDevId != _deviceId)
                 return STATUS.ERROR;

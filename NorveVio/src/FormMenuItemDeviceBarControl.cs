@@ -119,7 +119,7 @@ namespace NorveVio
 
             // Only the low byte of the result is compared with COMMAND_STATUS.OK. Any other value
             // shows the error text.
-            if ((byte)(_device.command_turnsile_bar_release()) != (byte)ClientCommand.COMMAND_STATUS.OK)
+            if ((byte)(_device.command_turnstile_bar_release()) != (byte)ClientCommand.COMMAND_STATUS.OK)
             {
                 labelStatus.Text = "Ошибка установки параметров!";
             }

@@ -50,23 +50,23 @@ namespace NorveVio
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormMenuItemHelpAbout));
-            this.pictureBoxCOmpanyLogo = new System.Windows.Forms.PictureBox();
+            this.pictureBoxCompanyLogo = new System.Windows.Forms.PictureBox();
             this.labelCompanyName = new System.Windows.Forms.Label();
             this.labelSoftwareName = new System.Windows.Forms.Label();
             this.labelSoftwareVersion = new System.Windows.Forms.Label();
             this.buttonClose = new System.Windows.Forms.Button();
             this.labelSoftwareVersionText = new System.Windows.Forms.Label();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxCOmpanyLogo)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxCompanyLogo)).BeginInit();
             this.SuspendLayout();
             // 
-            // pictureBoxCOmpanyLogo
+            // pictureBoxCompanyLogo
             // 
-            this.pictureBoxCOmpanyLogo.Image = ((System.Drawing.Image)(resources.GetObject("pictureBoxCOmpanyLogo.Image")));
-            this.pictureBoxCOmpanyLogo.Location = new System.Drawing.Point(12, 12);
-            this.pictureBoxCOmpanyLogo.Name = "pictureBoxCOmpanyLogo";
-            this.pictureBoxCOmpanyLogo.Size = new System.Drawing.Size(177, 21);
-            this.pictureBoxCOmpanyLogo.TabIndex = 0;
-            this.pictureBoxCOmpanyLogo.TabStop = false;
+            this.pictureBoxCompanyLogo.Image = ((System.Drawing.Image)(resources.GetObject("pictureBoxCompanyLogo.Image")));
+            this.pictureBoxCompanyLogo.Location = new System.Drawing.Point(12, 12);
+            this.pictureBoxCompanyLogo.Name = "pictureBoxCompanyLogo";
+            this.pictureBoxCompanyLogo.Size = new System.Drawing.Size(177, 21);
+            this.pictureBoxCompanyLogo.TabIndex = 0;
+            this.pictureBoxCompanyLogo.TabStop = false;
             // 
             // labelCompanyName
             // 
@@ -125,7 +125,7 @@ namespace NorveVio
             this.Controls.Add(this.labelSoftwareVersion);
             this.Controls.Add(this.labelSoftwareName);
             this.Controls.Add(this.labelCompanyName);
-            this.Controls.Add(this.pictureBoxCOmpanyLogo);
+            this.Controls.Add(this.pictureBoxCompanyLogo);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "FormMenuItemHelpAbout";
             this.ShowIcon = false;
@@ -133,7 +133,7 @@ namespace NorveVio
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "О программе";
             this.Load += new System.EventHandler(this.FormMenuItemHelpAbout_Load);
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxCOmpanyLogo)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxCompanyLogo)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -141,7 +141,7 @@ namespace NorveVio
 
         #endregion
 
-        private System.Windows.Forms.PictureBox pictureBoxCOmpanyLogo;
+        private System.Windows.Forms.PictureBox pictureBoxCompanyLogo;
         private System.Windows.Forms.Label labelCompanyName;
         private System.Windows.Forms.Label labelSoftwareName;
         private System.Windows.Forms.Label labelSoftwareVersion;

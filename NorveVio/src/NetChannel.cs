@@ -294,16 +294,16 @@ namespace NorveVio
 
         private int packet_get(PACKET_STRUCT packet, ref UInt32 id, ref UInt32 sndSeq, ref byte[] data, int length, int rxDataLength)
         {
-            int datatLength = 0;
+            int dataLength = 0;
 
             // A datagram shorter than the header yields 0. A header-only datagram also yields 0,
             // the same value a failure returns.
             if (rxDataLength < PACKET_STRUCT_HEADER_LENGTH)
                 return 0;
 
-            datatLength = rxDataLength - PACKET_STRUCT_HEADER_LENGTH;
+            dataLength = rxDataLength - PACKET_STRUCT_HEADER_LENGTH;
 
-            if (length < datatLength)
+            if (length < dataLength)
             {
                 return 0;
             }
@@ -311,10 +311,10 @@ namespace NorveVio
             id = packet.header.id;
             sndSeq = packet.header.sndSeq;
 
-            for (int i = 0; i < datatLength; i++)
+            for (int i = 0; i < dataLength; i++)
                 data[i] = packet.body.data[i];
 
-            return datatLength;
+            return dataLength;
         }
 
         ~NetChannel()

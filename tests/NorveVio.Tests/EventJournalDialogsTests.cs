@@ -37,9 +37,9 @@ namespace NorveVio.Tests
             Device device = new Device(SRC_PORT, COMMAND_PORT, ADDRESS, SERIAL);
             try
             {
-                Assert.Equal(Device.STATUS.OK, device.command_turnsile_bar_release());
+                Assert.Equal(Device.STATUS.OK, device.command_turnstile_bar_release());
                 Assert.Equal(Device.STATUS.OK, device.command_pass_control_remote_pass_state_set(1, 1));
-                Assert.Equal(Device.STATUS.OK, device.command_turnsile_bar_release());
+                Assert.Equal(Device.STATUS.OK, device.command_turnstile_bar_release());
             }
             finally
             {
