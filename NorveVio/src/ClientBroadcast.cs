@@ -104,7 +104,7 @@ namespace NorveVio
 
             // If the probe cannot be sent, the worker ends without setting Cancel and reports no
             // devices.
-            if ((byte)(channel.send(dataBuffer, dataBuffer.Length)) != 0)
+            if (channel.send(dataBuffer, dataBuffer.Length) != NetChannel.STATUS.OK)
             {
                 channel.deinit();
                 return;
@@ -133,9 +133,9 @@ namespace NorveVio
 
                     // The port is big-endian: bytes 0x1F 0x90 give 8080.
                     deviceInfo.commandPort = 0;
-                    deviceInfo.commandPort |= (int)((ushort)(recvBytes[18]));
+                    deviceInfo.commandPort |= recvBytes[18];
                     deviceInfo.commandPort <<= 8;
-                    deviceInfo.commandPort |= (int)(((ushort)recvBytes[19]));
+                    deviceInfo.commandPort |= recvBytes[19];
 
                     // DeviceInfo is a struct, so a boxed copy is reported. Reusing the variable on
                     // the next reply does not alter it.
@@ -150,15 +150,14 @@ namespace NorveVio
         {
             // Raised through the context captured by RunWorkerAsync, on the UI thread when the
             // scan was started from one.
-            DeviceInfo tmp = new DeviceInfo();
-            tmp = (DeviceInfo)e.UserState;
+            DeviceInfo deviceInfo = (DeviceInfo)e.UserState;
 
             // Equality covers all five fields. The same MAC with a different IP becomes a second
             // entry, while identical replies are ignored.
-            if (!_devicesList.Contains(tmp))
+            if (!_devicesList.Contains(deviceInfo))
             { 
-                _devicesList.Add(tmp);
-                OnDeviceListUpdated(tmp);
+                _devicesList.Add(deviceInfo);
+                OnDeviceListUpdated(deviceInfo);
             }
         }
         //------------------------------------------------

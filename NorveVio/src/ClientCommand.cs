@@ -41,8 +41,8 @@ namespace NorveVio
 
             sendDataBuffer[0] = cm1;
             sendDataBuffer[1] = cm2;
-            // The outgoing status byte is always 0, the same value as COMMAND_STATUS.OK.
-            sendDataBuffer[2] = 0; // STATUS::OK
+            // The outgoing status byte is always COMMAND_STATUS.OK.
+            sendDataBuffer[2] = (byte)COMMAND_STATUS.OK;
 
             // The first length bytes of data are copied, so data must hold at least that many.
             for (int i = 0; i < length; i++)
@@ -51,7 +51,7 @@ namespace NorveVio
             }
 
             // Any nonzero channel result is reported as ERROR.
-            if ((byte)channel.send(id, rcvSeq, sendDataBuffer, sendDataBuffer.Length) != 0)
+            if (channel.send(id, rcvSeq, sendDataBuffer, sendDataBuffer.Length) != NetChannel.STATUS.OK)
             {
                 return STATUS.ERROR;
             }

@@ -679,14 +679,14 @@ namespace NorveVio
                 return STATUS.ERROR;
             // A successful record is exactly 32 bytes. data must hold at least 32 bytes, as
             // declared by length.
-            if(len != 32)
+            if(len != Events.EVENT_STRUCT_LENGTH)
                 return STATUS.ERROR;
             if(length < len)
                 return STATUS.ERROR;
 
             // Copies the full fixed record. The guards above ensure that 32 bytes were received
             // and that length is at least 32.
-            for(int i = 0 ;i < 32; i++)
+            for(int i = 0 ;i < Events.EVENT_STRUCT_LENGTH; i++)
                 data[i] = buff[i];
 
             return STATUS.OK;

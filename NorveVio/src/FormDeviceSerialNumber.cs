@@ -49,17 +49,15 @@ namespace NorveVio
                 return;
             }
 
-            byte[] num = new byte[4];
-
             // GetBytes returns host order. Reversing it gives most significant byte first on a
             // little-endian host, the same order the identifier form builds with shifts. For
             // example, 1000 becomes 00 00 03 E8.
-            num = BitConverter.GetBytes(serialNumber);
+            byte[] num = BitConverter.GetBytes(serialNumber);
             Array.Reverse(num);
 
             // The three steps run in this order and stop at the first failure, so a failed set
             // never triggers the reset or the reboot.
-            if (_device.command_factory_number_serial_set(num, num.Length) != 0)
+            if (_device.command_factory_number_serial_set(num, num.Length) != Device.STATUS.OK)
             {
                 labelStatus.Text = "Ошибка установки!";
                 return;

@@ -117,9 +117,7 @@ namespace NorveVio
         {
             labelStatus.Text = "";
 
-            // Only the low byte of the result is compared with COMMAND_STATUS.OK. Any other value
-            // shows the error text.
-            if ((byte)(_device.command_turnstile_bar_release()) != (byte)ClientCommand.COMMAND_STATUS.OK)
+            if (_device.command_turnstile_bar_release() != Device.STATUS.OK)
             {
                 labelStatus.Text = "Ошибка установки параметров!";
             }
