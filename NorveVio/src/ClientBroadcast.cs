@@ -70,7 +70,7 @@ namespace NorveVio
         public void stop()
         {
             // Cancellation is always supported here. The loop sees the request only between
-            // receives, about one 100 timeout later.
+            // receives, about one 100 ms receive timeout later.
             if (worker.WorkerSupportsCancellation)
             {
                 worker.CancelAsync();

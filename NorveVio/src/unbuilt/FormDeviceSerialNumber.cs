@@ -139,7 +139,7 @@ namespace NorveVio
         {
             uint serial = 0;
             labelStatus.Text = "";
-            IStatus result;
+            Device.STATUS result;
 
             // Проверка параметра
             try { serial = Convert.ToUInt32(textBox1.Text); }
@@ -163,7 +163,7 @@ namespace NorveVio
             // The steps stop at the first failure, so a failed reset or reboot leaves the new
             // serial already written.
             result = _device.command_factory_number_serial_set(bytes, bytes.Length);
-            if (result != IStatus.ISTATUS_OK)
+            if (result != Device.STATUS.OK)
             {
                 labelStatus.Text = "Ошибка установки!";
                 return;
@@ -171,7 +171,7 @@ namespace NorveVio
 
             // Сброс в заводские настройки
             result = _device.command_factory_settings_default_set();
-            if (result != IStatus.ISTATUS_OK)
+            if (result != Device.STATUS.OK)
             {
                 labelStatus.Text = "Ошибка сброса!";
                 return;
@@ -179,7 +179,7 @@ namespace NorveVio
 
             // Перезагрузка
             result = _device.command_common_reboot();
-            if (result != IStatus.ISTATUS_OK)
+            if (result != Device.STATUS.OK)
             {
                 labelStatus.Text = "Ошибка перезагрузки!";
                 return;
